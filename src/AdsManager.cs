@@ -336,9 +336,14 @@ public class AdsManager : MonoBehaviour
 
     public void ShowRewardedAd_100points()
     {
+        ShowRewardedAd(HandleShowResult);
+    }
+
+    public void ShowRewardedAd(Action<ShowResult> resultCallback)
+    {
         if (Advertisement.IsReady("rewardedVideo"))
         {
-            var options = new ShowOptions { resultCallback = HandleShowResult };
+            var options = new ShowOptions { resultCallback = resultCallback };
             Advertisement.Show("rewardedVideo", options);
         }
     }

@@ -39,7 +39,7 @@ public class INAPPTest : MonoBehaviour {
     }
     public void onRestoreComplete()
     {
-        Debug.Log("IAP onProductRequestFailure");
+        Debug.Log("IAP onRestoreComplete");
     }
 
 }

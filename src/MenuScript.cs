@@ -137,10 +137,6 @@ public class MenuScript : MonoBehaviour {
             else
             {
                 NextBtn.GetComponent<Button>().interactable = false;
-                GameObject priceBox = GameObject.Find("Truck3PriceBox");
-                if (priceBox != null) priceBox.SetActive(false);
-                GameObject buyBtn = GameObject.Find("buyBtn3");
-                if (buyBtn != null) buyBtn.SetActive(false);
             }
             
         }
@@ -156,6 +152,10 @@ public class MenuScript : MonoBehaviour {
             if (PlayerPrefs.GetInt("truck3") == 1)
             {
                 NextBtn.GetComponent<Button>().interactable = true;
+                GameObject priceBox = GameObject.Find("Truck3PriceBox");
+                if (priceBox != null) priceBox.SetActive(false);
+                GameObject buyBtn = GameObject.Find("buyBtn3");
+                if (buyBtn != null) buyBtn.SetActive(false);
             }
             else
             {
@@ -399,8 +399,12 @@ public class MenuScript : MonoBehaviour {
 
     public void LevelUnlock_watchVideo(int Level_no)
     {
-        // Only records the requested level number. Nothing in this class unlocks the level.
-        PlayerPrefs.SetInt("LevelUnlockRequest", Level_no);
+        // A video watched to the end sets Level_N, and Update then opens that level's button.
+        AdsManager.instance.ShowRewardedAd(result =>
+        {
+            if (result == ShowResult.Finished)
+                PlayerPrefs.SetInt("Level_" + Level_no, 1);
+        });
     }
 	
 	public void exit_btn()
