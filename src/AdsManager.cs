@@ -50,8 +50,8 @@ public class AdsManager : MonoBehaviour
             RequestInterstitial();
             InitApplovin();
             Chartboost.setAutoCacheAds(true);
-            InitUnityAd();
         }
+        InitUnityAd();
     }
     public void DestroyAllAds()
     {
