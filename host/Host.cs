@@ -59,8 +59,11 @@ public static class Host
                     return;
                 }
                 GameObject trigger = Other(arg);
-                if (words[0] == "enter" ? inside.Add(trigger) : inside.Remove(trigger))
-                    truck.SendMessage(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", trigger.GetComponent<Collider>());
+                if (words[0] == "enter")
+                    inside.Add(trigger);
+                else
+                    inside.Remove(trigger);
+                truck.SendMessage(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", trigger.GetComponent<Collider>());
                 break;
             case "hit":
                 Collision collision = new Collision(Other(arg));
