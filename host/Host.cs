@@ -88,13 +88,14 @@ public static class Host
         Step();
     }
 
-    /// <summary>One frame: the truck stays in each trigger it is inside while that trigger is shown.</summary>
+    /// <summary>One frame, and a newly loaded scene's first: the truck stays in each trigger it is inside while that trigger is shown.</summary>
     static void Step()
     {
         inside.RemoveWhere(t => !t.activeInHierarchy);
         foreach (GameObject trigger in inside.ToList())
             GameObject.Find("Player_Truck")?.SendMessage("OnTriggerStay", trigger.GetComponent<Collider>());
-        Engine.Frame(FrameTime);
+        if (Engine.Frame(FrameTime))
+            Step();
     }
 
     /// <summary>The scene's object with that tag, else a new one.</summary>

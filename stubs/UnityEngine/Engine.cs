@@ -53,8 +53,8 @@ namespace UnityEngine
             Input.next.Add(key);
         }
 
-        /// <summary>Runs one frame that lasts the given unscaled seconds.</summary>
-        public static void Frame(float seconds)
+        /// <summary>Runs one frame that lasts the given unscaled seconds; true when it ended by loading a scene.</summary>
+        public static bool Frame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
             time += Time.deltaTime;
@@ -71,8 +71,10 @@ namespace UnityEngine
             foreach (Routine r in routines.ToArray())
                 if (routines.Contains(r) && time >= r.resumeAt)
                     Step(r);
-            if (pendingLoad != null)
-                Load(pendingLoad);
+            if (pendingLoad == null)
+                return false;
+            Load(pendingLoad);
+            return true;
         }
 
         static void Load(string name)
