@@ -148,7 +148,7 @@ public static class Host
         Console.WriteLine("Prefs: " + string.Join(", ", Engine.Prefs.Select(p => p.Key + "=" + p.Value)));
     }
 
-    public static void MainMenu()
+    static void MainMenu()
     {
         Ads();
         Add<MenuScript>();
@@ -169,7 +169,7 @@ public static class Host
         Obj("LockImages[0]").SetActive(false);
     }
 
-    public static void GamePlay()
+    static void GamePlay()
     {
         Ads();
         GamePlayScript gps = Add<GamePlayScript>();
