@@ -45,7 +45,6 @@ public static class Host
     {
         string[] words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1].Trim() : null;
-        GameObject truck = GameObject.Find("Player_Truck");
         switch (words[0])
         {
             case "key":
@@ -53,6 +52,7 @@ public static class Host
                 break;
             case "enter":
             case "exit":
+                GameObject truck = GameObject.Find("Player_Truck");
                 if (truck == null)
                 {
                     Console.WriteLine("There is no player's truck in this scene.");
