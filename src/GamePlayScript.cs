@@ -360,7 +360,8 @@ public class GamePlayScript : MonoBehaviour
 
         PlayerPrefs.SetInt("Level_No", PlayerPrefs.GetInt("Level_No") + 1);
         PlayerPrefs.Save();
-        Application.LoadLevel("GamePlay");
+        // Level 10 is the last one: after it, the player goes back to the menu to choose a level.
+        Application.LoadLevel(PlayerPrefs.GetInt("Level_No") <= 10 ? "GamePlay" : "Main_Menu");
 
     }
 

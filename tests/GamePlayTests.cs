@@ -159,6 +159,10 @@ public class GamePlayTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("Level_No"));
         Assert.Equal("GamePlay", Application.loadedLevelName);
         Assert.True(Shown("Levels[2]"));
+
+        Drive(10);
+        Run("GamePlayScript.next_btn");
+        Assert.Equal("Main_Menu", Application.loadedLevelName);
     }
 
     [Fact]
