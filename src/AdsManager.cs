@@ -264,6 +264,7 @@ public class AdsManager : MonoBehaviour
         string adUnitId_ad = InterstitialAndroidId;
         // Create an interstitial.
         interstitial = new InterstitialAd(adUnitId_ad);
+        isHandleEvents = false; // a new interstitial has none of the handlers yet
 
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
@@ -292,6 +293,8 @@ public class AdsManager : MonoBehaviour
             }
             else
             {
+                if (interstitial != null)
+                    interstitial.Destroy();
                 RequestInterstitial();
             }
         }
@@ -318,6 +321,7 @@ public class AdsManager : MonoBehaviour
     public void HandleOnAdClosed(object sender, EventArgs args)
     {
         Debug.Log("Interstitial closed: " + args);
+        ((InterstitialAd)sender).Destroy();
     }
     public void HandleOnAdLeavingApplication(object sender, EventArgs args)
     {
