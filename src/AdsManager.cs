@@ -237,7 +237,7 @@ public class AdsManager : MonoBehaviour
     public void HideBanner()
     {
         if (bannerView != null)
-            bannerView.Destroy();
+            bannerView.Hide();
     }
 
     public void ShowBanner()

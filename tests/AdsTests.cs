@@ -57,14 +57,16 @@ public class AdsTests : Play
     }
 
     [Fact]
-    public void BannerShowsUntilHiddenAndDestroyedAdsShowNoMore()
+    public void AHiddenBannerShowsAgainAndDestroyedAdsShowNoMore()
     {
         Start("GamePlay");
         Run("wait 0.02");
         Assert.Contains("AdMob banner shown", Run("AdsManager.ShowBanner"));
-        Assert.DoesNotContain("AdMob banner shown", Run("AdsManager.HideBanner", "AdsManager.ShowBanner"));
+        Assert.Contains("AdMob banner shown", Run("AdsManager.HideBanner", "AdsManager.ShowBanner"));
         Assert.Contains("AdMob interstitial shown", Run("AdsManager.ShowInterstitial"));
-        Assert.DoesNotContain("AdMob interstitial shown", Run("AdsManager.DestroyAllAds", "AdsManager.ShowInterstitial"));
+        string shown = Run("AdsManager.DestroyAllAds", "AdsManager.ShowBanner", "AdsManager.ShowInterstitial");
+        Assert.DoesNotContain("AdMob banner shown", shown);
+        Assert.DoesNotContain("AdMob interstitial shown", shown);
     }
 
     [Fact]

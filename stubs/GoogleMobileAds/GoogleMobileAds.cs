@@ -34,14 +34,14 @@ namespace GoogleMobileAds.Api
     public class BannerView
     {
         readonly string adUnitId;
-        bool loaded, destroyed;
+        bool loaded, hidden, destroyed;
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
             this.adUnitId = adUnitId;
         }
 
-        /// <summary>A banner shows itself once loaded.</summary>
+        /// <summary>A banner shows itself once loaded, unless it was hidden.</summary>
         public void LoadAd(AdRequest request)
         {
             Engine.nextFrame.Add(() =>
@@ -49,14 +49,21 @@ namespace GoogleMobileAds.Api
                 loaded = adUnitId != "";
                 if (!loaded)
                     Debug.Log("AdMob banner failed to load: no ad unit id");
-                Show();
+                if (!hidden)
+                    Show();
             });
         }
 
         public void Show()
         {
+            hidden = false;
             if (loaded && !destroyed)
                 Debug.Log("AdMob banner shown: " + adUnitId);
+        }
+
+        public void Hide()
+        {
+            hidden = true;
         }
 
         public void Destroy()
