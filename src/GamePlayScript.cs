@@ -23,7 +23,7 @@ public class GamePlayScript : MonoBehaviour
     public Text objective;
     public GameObject map;
 
-    private string obj;
+    private string objectiveText;
 
 
 
@@ -74,7 +74,7 @@ public class GamePlayScript : MonoBehaviour
         if (PlayerPrefs.GetInt("Level_No") == 1)
         {
             Levels[1].SetActive(true);
-            obj = "Very Challenging Path!\n Drive Jeep care fully";// showing objective
+            objectiveText = "Very Challenging Path!\n Drive Jeep care fully";// showing objective
 
 
             Player_Truck.transform.position = Truck_Position[1].transform.position;// setting postion of truck
@@ -84,7 +84,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 2)
         {
             Levels[2].SetActive(true);
-            obj = "Take Jeep to the next \n destination and drive with care"; // showing objective
+            objectiveText = "Take Jeep to the next \n destination and drive with care"; // showing objective
 
 
             Player_Truck.transform.position = Truck_Position[2].transform.position;// setting postion of truck
@@ -93,7 +93,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 3)
         {
             Levels[3].SetActive(true);
-            obj = "Drive Jeep care fully!take \n it to the next desination";// showing objective
+            objectiveText = "Drive Jeep care fully!take \n it to the next desination";// showing objective
 
 
             Player_Truck.transform.position = Truck_Position[3].transform.position;// setting postion of truck
@@ -102,7 +102,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 4)
         {
             Levels[4].SetActive(true);
-            obj = "Be aware of speed breakers! \n Drive care fully and go to \n next Hill point."; //showing objective
+            objectiveText = "Be aware of speed breakers! \n Drive care fully and go to \n next Hill point."; //showing objective
 
 
             Player_Truck.transform.position = Truck_Position[4].transform.position;// setting postion of truck
@@ -111,7 +111,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 5)
         {
             Levels[5].SetActive(true);
-            obj = "Very Challenging Path! \n Alot of Speed breakers Dont let \n to fall down your jeep."; // showing objective
+            objectiveText = "Very Challenging Path! \n Alot of Speed breakers Dont let \n to fall down your jeep."; // showing objective
 
 
             Player_Truck.transform.position = Truck_Position[5].transform.position; // setting postion of truck
@@ -120,7 +120,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 6)
         {
             Levels[6].SetActive(true);
-            obj = "Drive to next destination and \n be aware of speed breakers"; // showing objective
+            objectiveText = "Drive to next destination and \n be aware of speed breakers"; // showing objective
 
 
             Player_Truck.transform.position = Truck_Position[6].transform.position;// setting postion of truck
@@ -130,7 +130,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 7)
         {
             Levels[7].SetActive(true);
-            obj = "Drive Jepp care fully!take \n it to the next basecamp"; // showing objective
+            objectiveText = "Drive Jepp care fully!take \n it to the next basecamp"; // showing objective
 
 
             Player_Truck.transform.position = Truck_Position[7].transform.position;// setting postion of truck
@@ -140,7 +140,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 8)
         {
             Levels[8].SetActive(true);
-            obj = "Very Challenging Path! \n Alot of Speed breakers Dont let \n to fall down your Jeep."; //showing objective
+            objectiveText = "Very Challenging Path! \n Alot of Speed breakers Dont let \n to fall down your Jeep."; //showing objective
 
 
             Player_Truck.transform.position = Truck_Position[8].transform.position;// setting postion of truck
@@ -149,7 +149,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 9)
         {
             Levels[9].SetActive(true);
-            obj = "Drive to next basecamp and \n be aware of speed breakers";// showing objective
+            objectiveText = "Drive to next basecamp and \n be aware of speed breakers";// showing objective
 
             Player_Truck.transform.position = Truck_Position[9].transform.position; // setting postion of truck
             Player_Truck.transform.rotation = Truck_Position[9].transform.rotation;// setting rotation of truck
@@ -158,7 +158,7 @@ public class GamePlayScript : MonoBehaviour
         else if (PlayerPrefs.GetInt("Level_No") == 10)
         {
             Levels[10].SetActive(true);
-            obj = "Very Challenging Path! \n Alot of Speed breakers Dont let \n to fall down your Jeep."; // showing objective
+            objectiveText = "Very Challenging Path! \n Alot of Speed breakers Dont let \n to fall down your Jeep."; // showing objective
 
 
             Player_Truck.transform.position = Truck_Position[10].transform.position;// setting postion of truck
@@ -171,7 +171,7 @@ public class GamePlayScript : MonoBehaviour
 
 
 
-        objective.text = obj; // printing objective on UI
+        objective.text = objectiveText; // printing objective on UI
 
 
         Time.timeScale = 1f; // time in unity for physics calculations
