@@ -40,7 +40,7 @@ public class GamePlayScript : MonoBehaviour
     public Text txt;
 
     private float time;
-    private int temp = 2;
+    private int nextCam = 2;
 
     public GameObject Ad_Panal;
     public GameObject ad_1;
@@ -327,18 +327,18 @@ public class GamePlayScript : MonoBehaviour
     }
     public void changeCam()
     {
-        if (temp == 1)
+        if (nextCam == 1)
         {
             FirstCam.SetActive(true);
             SecondCam.SetActive(false);
             map.SetActive(false);
             map.SetActive(true);
 
-            temp = 2;
+            nextCam = 2;
 
 
         }
-        else if (temp == 2)
+        else if (nextCam == 2)
         {
             FirstCam.SetActive(false);
             SecondCam.SetActive(true);
@@ -346,7 +346,7 @@ public class GamePlayScript : MonoBehaviour
             map.SetActive(true);
 
 
-            temp = 1;
+            nextCam = 1;
 
         }
 
