@@ -249,10 +249,8 @@ public class AdsManager : MonoBehaviour
     private void RequestBanner()
     {
 
-        string adUnitId = BannerAndroidId;
-
         // Create a smart banner at the bottom of the screen.
-        bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
+        bannerView = new BannerView(BannerAndroidId, AdSize.SmartBanner, AdPosition.Bottom);
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
         // Load the banner with the request.
@@ -261,9 +259,8 @@ public class AdsManager : MonoBehaviour
 
     private void RequestInterstitial()
     {
-        string adUnitId_ad = InterstitialAndroidId;
         // Create an interstitial.
-        interstitial = new InterstitialAd(adUnitId_ad);
+        interstitial = new InterstitialAd(InterstitialAndroidId);
         isHandleEvents = false; // a new interstitial has none of the handlers yet
 
         AdRequest request = new AdRequest.Builder().Build();
